@@ -38,10 +38,10 @@ public class HeaderTests
 
         public string SessionId => Cookies.GetCookies(Site)["ASP.NET_SessionId"].Value;
 
-        public static async Task<Browser> SignIn(string sQuery)
+        public static async Task<Browser> SignIn(string sQuery, string sMarkets = Markets)
         {
             var b = new Browser();
-            var r = await b.http.GetAsync("Login.aspx?" + sQuery + "&" + Markets);
+            var r = await b.http.GetAsync("Login.aspx?" + sQuery + "&" + sMarkets);
             Assert.Equal("/iNetNet/Home.aspx", r.Headers.Location.OriginalString);
             return b;
         }
@@ -63,16 +63,16 @@ public class HeaderTests
     [Fact]
     public async Task HeaderShowsDateTickerAndIndexesByMode()
     {
-        Sql("DELETE FROM IndexInfo; INSERT INTO IndexInfo VALUES (26000,10550,10000,10600,9900,10000),(-31,9800,9900,10000,9700,10000),(323,5000,5000,5000,5000,0),(103,700,700,700,700,700);");
+        Sql("DELETE FROM IndexInfo; INSERT INTO IndexInfo VALUES (26000,10550,10000,10600,9900,10000),(-31,9800,9900,10000,9700,10000),(323,5000,5000,5000,5000,0),(103,700,700,700,700,700),(40,1234,1234,1234,1234,1234);");
 
-        string sPage = await (await Browser.SignIn("MODE=&UserID=load&Ticker=Markets+open")).Home();
+        string sPage = await (await Browser.SignIn("MODE=&UserID=load&Ticker=Markets+open", Markets.Replace("MSXSPT=OFF", "MSXSPT=ON"))).Home();
         Assert.Contains(">" + DateTime.UtcNow.AddMinutes(330).ToString("MMM dd yyyy ") + "</span>", sPage);
         Assert.Contains("<div id=\"Header1_divTicker\">Markets open</div>", sPage);
         Assert.Contains("105.50 (<label style='color:blue' title='5.50%'>5.50 <img src='../images/ArrowUp.gif'", sPage);
         Assert.Contains("98.00 (<label style='color:red' title='-2.00%'>-2.00 <img src='../images/ArrowDown.gif'", sPage);
         Assert.Contains(">50.00 ( 0.00 )<", sPage);
         Assert.Contains(">NCDEX AGRI</a>", sPage);
-        Assert.DoesNotContain("Header1_tdMSX", sPage);
+        Assert.Contains("Header1_tdMSX1\" style=\"border-style:None;border-bottom:Solid 1px;text-align:right;\">12.34 ( 0.00 )<", sPage);
 
         sPage = await (await Browser.SignIn("MODE=Streaming&UserID=load")).Home();
         Assert.DoesNotContain("Header1_tdLogon", sPage);
@@ -87,6 +87,7 @@ public class HeaderTests
 
         sPage = await (await Browser.SignIn("MODE=&UserID=load&Product=diet")).Home();
         Assert.DoesNotContain("Header1_tblMenu", sPage);
+        Assert.DoesNotContain("Header1_tdMSX", sPage);
         Assert.Contains(">NIFTY</a>", sPage);
     }
 

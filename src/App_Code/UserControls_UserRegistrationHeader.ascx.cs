@@ -207,7 +207,7 @@ public class UserControls_UserRegistrationHeader : System.Web.UI.UserControl
                 tblMenu.Visible = false;
             }
 
-            if ((ConfigManager.PASSWORD_SETTINGS_STATUS.Trim() == "ON" && Session["PwdSettings"] == (object)"false"))
+            if ((ConfigManager.PASSWORD_SETTINGS_STATUS.Trim() == "ON" && Convert.ToString(Session["PwdSettings"]) == "false"))
             {
                 this.SetLabel();
             }
@@ -363,7 +363,7 @@ public class UserControls_UserRegistrationHeader : System.Web.UI.UserControl
             
             this.tdMSX.Style.Add("border-bottom", "Solid 1px");
             this.tdMSX.Style.Add("text-align", "left");
-            AddIndex("MCXSX", 103, ref lbtnMSX, ref tdMSX1);
+            AddIndex("MCXSX", 40, ref lbtnMSX, ref tdMSX1);
         }
     }
 
