@@ -44,18 +44,6 @@ public class UserControls_UserRegistrationHeader : System.Web.UI.UserControl
     protected Panel pnlHeader;
 
     private string strTickerText = "";
-    protected System.Web.Profile.DefaultProfile Profile
-    {
-        get
-        {
-            return (System.Web.Profile.DefaultProfile)(this.Context.Profile);
-        }
-
-    }
-    protected ASP.global_asax ApplicationInstance
-    {
-        get { return (ASP.global_asax)(this.Context.ApplicationInstance); }
-    }
     /// <summary>
     /// Setting this property stores the value but shows the session ticker, not the assigned text,
     /// and only if one exists.

@@ -1,1 +1,0 @@
-namespace ASP { public class global_asax : System.Web.HttpApplication { } }

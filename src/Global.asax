@@ -1,1 +1,0 @@
-<%@ Application Language="C#" Inherits="ASP.global_asax" ClassName="Global" %>
