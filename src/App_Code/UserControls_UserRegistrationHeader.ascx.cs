@@ -195,7 +195,7 @@ public class UserControls_UserRegistrationHeader : System.Web.UI.UserControl
                 tblMenu.Visible = false;
             }
 
-            if ((ConfigManager.PASSWORD_SETTINGS_STATUS.Trim() == "ON" && Convert.ToString(Session["PwdSettings"]) == "false"))
+            if (ConfigManager.PASSWORD_SETTINGS_STATUS.Trim() == "ON" && Convert.ToString(Session["PwdSettings"]) == "false")
             {
                 this.SetLabel();
             }
@@ -447,9 +447,8 @@ public class UserControls_UserRegistrationHeader : System.Web.UI.UserControl
     {
         // PGStartPage must exist in appSettings, or ToString throws. The session keys UserID,
         // GroupId and WebPageSessionID must also be set.
-        string sPGRedirectPage = System.Configuration.ConfigurationManager.AppSettings["PGStartPage"].ToString();
-        string sURL;
-        sURL = "~/PaymentGateway/" + sPGRedirectPage + "?UserID=" + Session["UserID"].ToString() + "&GroupId=" + Session["GroupId"].ToString() + "&Product=netnet&Key=" + Session["WebPageSessionID"].ToString() + "&managerId=" + CommonMethods.SetUserInfo(Session["UserID"].ToString()).PGOMIP.ToString();
+        string sPGRedirectPage = ConfigurationManager.AppSettings["PGStartPage"].ToString();
+        string sURL = "~/PaymentGateway/" + sPGRedirectPage + "?UserID=" + Session["UserID"].ToString() + "&GroupId=" + Session["GroupId"].ToString() + "&Product=netnet&Key=" + Session["WebPageSessionID"].ToString() + "&managerId=" + CommonMethods.SetUserInfo(Session["UserID"].ToString()).PGOMIP.ToString();
         Response.Redirect(sURL, false);
 
     }
@@ -590,14 +589,12 @@ public class UserControls_UserRegistrationHeader : System.Web.UI.UserControl
         // The back office page opens in a new window through script, built from configuration and
         // session values. The script key "A" allows one registration per request.
         string strShowWindow = "<script type='text/javascript' language='javascript'>window.open('" + ConfigurationManager.AppSettings["CONST_STR_BACKOFFICE_URL"].ToString() + "?UserId=" + Session["UserID"].ToString() + "&SessionId=" + Session.SessionID.Trim() + "&GroupID=" + Session["GroupID"].ToString().Trim() + "')</script>";
-        Type strSubReq = this.GetType();
-        this.Page.ClientScript.RegisterClientScriptBlock(strSubReq, "A", strShowWindow);
+        this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "A", strShowWindow);
     }
 
     protected void lbUserDetails_Click(object sender, EventArgs e)
     {
-        string sStartPage = "";
-        sStartPage = ConfigurationManager.AppSettings["UD_StartPage"].Trim();
+        string sStartPage = ConfigurationManager.AppSettings["UD_StartPage"].Trim();
         Response.Redirect("~/EndUser/" + sStartPage, false);
     }
 
