@@ -217,7 +217,7 @@ public class UserControls_UserRegistrationHeader : System.Web.UI.UserControl
     /// Fills one index cell from dsIndexInfo. Cells and buttons are passed by ref, and both are
     /// changed in place. Any parse or lookup error is logged and the cell is left partly filled.
     /// </summary>
-    private void AddIndex(string sExchange, int iIndexExch, ref LinkButton lBtn,ref TableCell tdValue)
+    private void AddIndex(string sExchange, int iIndexToken, ref LinkButton lBtn,ref TableCell tdValue)
     {
         try
         {
@@ -233,7 +233,7 @@ public class UserControls_UserRegistrationHeader : System.Web.UI.UserControl
             {
                 // Rows are matched on nToken as trimmed text against the token passed in. Only the
                 // first matching row is used, because of the break below.
-                if (iIndexExch.ToString() == dr["nToken"].ToString().Trim())
+                if (iIndexToken.ToString() == dr["nToken"].ToString().Trim())
                 {
                     sValue = Utility.ConvertToRe(dr["nCurrentIndexValue"].ToString());
                     sOpen = Utility.ConvertToRe(dr["nOpen"].ToString());
@@ -286,9 +286,9 @@ public class UserControls_UserRegistrationHeader : System.Web.UI.UserControl
                 tdValue.Style.Add("text-align", "right");
             }
         }
-        catch (Exception EX)
+        catch (Exception ex)
         {
-            LogWriter.WriteLog("Header.ascx", "AddIndex", EX.ToString().Trim());
+            LogWriter.WriteLog("Header.ascx", "AddIndex", ex.ToString().Trim());
         }
     }
 
@@ -396,14 +396,14 @@ public class UserControls_UserRegistrationHeader : System.Web.UI.UserControl
         //Changes to check wheather Mutual Fund is allowed for that login
         string sConnectionStrWebAdmin = CommonMethods.SetUserInfo(Session["UserID"].ToString()).WEBADMINConString;
         UserMaintance objUser = new UserMaintance(sConnectionStrWebAdmin);
-        string sMutuaFundPermission = "N";
+        string sMutualFundPermission = "N";
         DataTable dtResp = objUser.GetProductsAllowed(Session["UserID"].ToString(), Session["GroupID"].ToString());
         if (dtResp != null && dtResp.Rows.Count > 0)
-            sMutuaFundPermission = dtResp.Rows[0]["cMutualFund"].ToString();
+            sMutualFundPermission = dtResp.Rows[0]["cMutualFund"].ToString();
 
-        if (sMutuaFundPermission == "Y")
+        if (sMutualFundPermission == "Y")
             Response.Redirect("~/MutualFund/frmSchemeLookUp.aspx?UserID=" + Session["UserId"].ToString() + "&SessionID=" + Session["UserID"].ToString(), false);
-        else if (sMutuaFundPermission == "N")
+        else if (sMutualFundPermission == "N")
             this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "alert1", "<script>alert('Permission for Mutual Fund to purchase New Schemes is not allowed ,Please contact your Broker.')</script>");
     }
 
@@ -496,15 +496,15 @@ public class UserControls_UserRegistrationHeader : System.Web.UI.UserControl
             else
                 return strUserId;
 
-            object objDS = objDF.ExecuteScalar(strSP, ref iReturn, ref sErrMsg);
-            // The connection is closed before the result is read, so objDS must already hold a
-            // plain value.
+            object objUserName = objDF.ExecuteScalar(strSP, ref iReturn, ref sErrMsg);
+            // The connection is closed before the result is read, so objUserName must already hold
+            // a plain value.
             objDF.CloseConnection();
             if (iReturn == 0)
             {
-                if (objDS != null)
+                if (objUserName != null)
                 {
-                    sUserName = objDS.ToString().Trim();
+                    sUserName = objUserName.ToString().Trim();
                 }
             }
             else
@@ -533,7 +533,7 @@ public class UserControls_UserRegistrationHeader : System.Web.UI.UserControl
     /// </summary>
     protected void LBLogoff_Click(object sender, EventArgs e)
     {
-        string sKey = "";
+        string sMode = "";
         string strUserId = Convert.ToString(Session["UserID"]);
         string strSessionId = Convert.ToString(Session["OCSessionId"]);
         string strGroupId = Convert.ToString(Session["GroupID"]);
@@ -541,7 +541,7 @@ public class UserControls_UserRegistrationHeader : System.Web.UI.UserControl
 
         CommonMethods.WriteInQueue(CommonMethods.GetLogoutRequest(strSessionId), CommonMethods.SetUserInfo(strUserId, strGroupId).OCMsmqpath.Trim());
         if(Session["MODE"]!=null)
-            sKey = Session["MODE"].ToString();
+            sMode = Session["MODE"].ToString();
         string sCategory = "";
         if (Session["Category"] != null)
             sCategory = Session["Category"].ToString();
@@ -574,7 +574,7 @@ public class UserControls_UserRegistrationHeader : System.Web.UI.UserControl
 
         // MODE is read before the deletes so the redirect still knows whether this was a WebAdmin
         // login.
-        if (sKey.Trim() == "WebAdmin")
+        if (sMode.Trim() == "WebAdmin")
         {
             Response.Redirect("~/EndUser/frmLogin.aspx", false);
         }
